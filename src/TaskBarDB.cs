@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// Progress of the current All* task, kept across rounds; each Set stores the value given.
+/// </summary>
+public static class TaskBarDB
+{
+    public const string AllLifeTimeKey = "TaskBarAllLifeTime";
+    public const string AllCoinKey = "TaskBarAllCoin";
+    public const string AllSpecailCoinKey = "TaskBarAllSpecailCoin";
+    public const string AllEatSmallKey = "TaskBarAllEatSmall";
+
+    //累计存活时间，毫秒
+    public static int GetAllLifeTime { get { return PlayerPrefs.GetInt(AllLifeTimeKey); } }
+    public static int GetAllCoin { get { return PlayerPrefs.GetInt(AllCoinKey); } }
+    public static int GetAllSpecailCoin { get { return PlayerPrefs.GetInt(AllSpecailCoinKey); } }
+    public static int GetAllEatSmall { get { return PlayerPrefs.GetInt(AllEatSmallKey); } }
+
+    public static void SetAllLifeTime(int value)
+    {
+        PlayerPrefs.SetInt(AllLifeTimeKey, value);
+    }
+
+    public static void SetAllCoin(int value)
+    {
+        PlayerPrefs.SetInt(AllCoinKey, value);
+    }
+
+    public static void SetAllSpecailCoin(int value)
+    {
+        PlayerPrefs.SetInt(AllSpecailCoinKey, value);
+    }
+
+    public static void SetAllEatSmall(int value)
+    {
+        PlayerPrefs.SetInt(AllEatSmallKey, value);
+    }
+}
