@@ -214,6 +214,7 @@ public class CreatOtherElement : MonoBehaviour {
 			GameElement gameElement = DieObj.GetComponent<GameElement>();
 			GameController.Instence.SetValue(gameElement, 4);
 		}
+		CreatPowerBeforeBoss ();
     }
 	public void CreatSpecailCoin()
     {
@@ -298,6 +299,7 @@ public class CreatOtherElement : MonoBehaviour {
 		obj.transform.localEulerAngles = PowerAngle;
 		GameElement gameElement = obj.GetComponent<GameElement>();
 		GameController.Instence.SetValue(gameElement,id);
+		CreatBossBeforePower ();
 	}
 	//所有电网不显示
 	public void PowerEffectWarnNotAnctive()

@@ -92,6 +92,7 @@ public class GameController : MonoBehaviour {
     {
         VoiceContorller.Instence.PlayDiJi();
         IsStart = true;
+        PlayerAccountDB.SetGameWinOrLose(0);
         Umeng.Analytics.PageBegin("StartPlay");
         Umeng.Analytics.Event("ClickStart");
         StartGameTimeSpan = new TimeSpan(DateTime.Now.Ticks);

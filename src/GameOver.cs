@@ -101,6 +101,7 @@ public class GameOver : MonoBehaviour {
 		// coin text and clears adEnum.
 		if (arg0 == ShowResult.Finished || arg0 == ShowResult.Skipped) {
 			print ("广告完成");
+			TaskFinishDB.SetLookAdCount (1);
 			if (adEnum == AdEnum.AddCoin) {
 				LookAdAddCoinObj.SetActive (false);
 				CreatAward (0);

@@ -60,6 +60,7 @@ public static class PlayerAccountDB
     public static void SetSettingLaunguage(int value)
     {
         PlayerPrefs.SetInt(SettingLaunguageKey, value);
+        SystemCommonEvent.Instance.UpdateUILanguageEvent.Invoke(OpenCloseSettign.UILanguage);
     }
 
     public static int FirstEnter { get { return PlayerPrefs.GetInt(FirstEnterKey); } }
@@ -156,6 +157,16 @@ public static class PlayerAccountDB
     public static int GetGameWinOrLose { get { return PlayerPrefs.GetInt(GameWinOrLoseKey); } }
 
     public static int GetWinCount { get { return PlayerPrefs.GetInt(WinCountKey); } }
+
+    public static void SetGameWinOrLose(int value)
+    {
+        PlayerPrefs.SetInt(GameWinOrLoseKey, value);
+    }
+
+    public static void AddWinCount(int count)
+    {
+        PlayerPrefs.SetInt(WinCountKey, GetWinCount + count);
+    }
 
     //选中的角色，即主角第一个形态的元素Id
     public static int CurrentSelectRoleGUID { get { return PlayerPrefs.GetInt(CurrentSelectRoleGUIDKey); } }

@@ -35,6 +35,9 @@ public class PlayerMove : MonoBehaviour
             {
                 //游戏结束
                 VoiceContorller.Instence.PlayTaoShengChenggong();
+                PlayerAccountDB.SetGameWinOrLose(1);
+                PlayerAccountDB.AddWinCount(1);
+                TaskFinishDB.SetEscape(1);
                 GameOver();
             }
             // Runs every frame alongside the trigger check, so a Power collider is caught by
@@ -172,6 +175,7 @@ public class PlayerMove : MonoBehaviour
 
         //添加一条当前游戏数据
         PlayerAccountDB.SetCurrentLongTime(SecondLong);
+        TaskFinishDB.SetAllLongTime(SecondLong);
         if (PlayerAccountDB.CurrentTaskFinish == 0)
         {
             UI_GamePage.Instence.PlayTaskAnimator();

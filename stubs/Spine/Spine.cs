@@ -28,7 +28,7 @@ namespace Spine
     public class AnimationState
     {
         // How long every non-looping animation plays before it completes.
-        public const float Duration = 1f;
+        public const float Duration = 0.3f;
 
         private readonly Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
 

@@ -310,7 +310,12 @@ namespace UnityEngine
             }
             if (m == null) return null;
             try { return m.Invoke(target, args); }
-            catch (TargetInvocationException e) { Debug.LogError(e.InnerException); return null; }
+            catch (TargetInvocationException e)
+            {
+                Exception inner = e.InnerException;
+                Debug.LogError(inner.GetType().Name + ": " + inner.Message + " (" + inner.StackTrace.Split('\n')[0].Trim() + ")");
+                return null;
+            }
         }
 
         internal static GameObject Clone(GameObject source, Transform parent)
