@@ -22,6 +22,7 @@ public static class Host
         Scenes.Setup();
         SceneManager.LoadScene("Level_01");
         Engine.Step();
+        Engine.Step();
     }
 
     static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
@@ -85,9 +86,10 @@ public static class Host
         Engine.Step();
     }
 
-    /// <summary>The scene's name, its active objects with their texts, and where the world objects are.</summary>
+    /// <summary>After a frame, the scene's name, its active objects with their texts, and where the world objects are.</summary>
     public static void Show()
     {
+        Engine.Step();
         Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
         foreach (GameObject o in Engine.Objects)
         {
