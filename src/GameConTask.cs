@@ -46,9 +46,9 @@ public class GameConTask : MonoBehaviour
 	/// </summary>
 	public void LoadTask()//在游戏开始才进行判断、
 	{
-		LookTaskId();
 		//读取存档
 		TaskId = PlayerAccountDB.TaskId;
+		LookTaskId();
 		var TaskInfo = LoadGameConfigDB.Instance.GetTaskInfo (TaskId);
 		m_TaskEnum = TaskInfo.m_TaskEnum;
 		//添加描述

@@ -133,12 +133,12 @@ namespace UnityEngine
     /// </summary>
     public static class Resources
     {
-        static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+        static readonly Dictionary<(Type, string), Object> assets = new Dictionary<(Type, string), Object>();
 
         public static void Register(string path, Object asset)
         {
             if (asset is GameObject go) MarkAsset(go);
-            assets[path] = asset;
+            assets[(asset.GetType(), path)] = asset;
         }
 
         static void MarkAsset(GameObject go)
@@ -150,7 +150,7 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object
         {
-            if (assets.TryGetValue(path, out Object found)) return found as T;
+            if (assets.TryGetValue((typeof(T), path), out Object found)) return (T)found;
             Object made = null;
             if (typeof(T) == typeof(TextAsset))
             {
@@ -161,7 +161,7 @@ namespace UnityEngine
             else if (typeof(T) == typeof(Sprite) || typeof(T) == typeof(AudioClip)) made = (Object)Activator.CreateInstance(typeof(T));
             if (made == null) return null;
             made.name = path;
-            assets[path] = made;
+            assets[(typeof(T), path)] = made;
             return (T)made;
         }
     }
