@@ -83,7 +83,9 @@ public class ShopTests : GameTest
         Host.Click("CloseBtn");
         Assert.False(Obj("ShowKuang").activeSelf);
         Host.Click("FishEntry5");
-        Host.Click("StartGameBtn");
+        Obj("StartGameBtn").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Assert.Equal(5, PlayerAccountDB.CurrentSelectRoleGUID);
+        Engine.Step();
         Assert.Equal("MainScene", Scene);
         Load("Level_Shop");
         Host.Click("ReturnBtn");
