@@ -96,7 +96,7 @@ public static class Host
             if (!o.activeInHierarchy) continue;
             Text text = o.GetComponent<Text>();
             string where = o.transform is RectTransform ? "" : " at " + o.transform.position;
-            Console.WriteLine("  " + o.name + (text != null ? " \"" + text.text.Replace("\n", "\\n") + "\"" : "") + where);
+            Console.WriteLine("  " + o.name + (text != null ? " \"" + (text.text ?? "").Replace("\n", "\\n") + "\"" : "") + where);
         }
     }
 }
