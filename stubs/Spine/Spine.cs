@@ -10,19 +10,10 @@ namespace Spine
 
     public class TrackEntry
     {
-        public int TrackIndex;
-        public string AnimationName;
         public bool Loop;
         // Seconds played so far.
         public float TrackTime;
         public bool Completed;
-
-        public TrackEntry(int trackIndex, string animationName, bool loop)
-        {
-            TrackIndex = trackIndex;
-            AnimationName = animationName;
-            Loop = loop;
-        }
     }
 
     public class AnimationState
@@ -36,7 +27,7 @@ namespace Spine
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            TrackEntry entry = new TrackEntry(trackIndex, animationName, loop);
+            TrackEntry entry = new TrackEntry { Loop = loop };
             tracks[trackIndex] = entry;
             Debug.Log("spine: play " + animationName + " on track " + trackIndex + (loop ? " (loop)" : ""));
             return entry;
@@ -91,21 +82,12 @@ namespace Spine.Unity
     [AttributeUsage(AttributeTargets.Field)]
     public class SpineAnimationAttribute : Attribute
     {
-        public string startsWith = "";
-        public string dataField = "";
-        public bool includeNone = true;
-        public bool fallbackToTextField = false;
-
         public SpineAnimationAttribute()
         {
         }
 
         public SpineAnimationAttribute(string startsWith, string dataField, bool includeNone, bool fallbackToTextField)
         {
-            this.startsWith = startsWith;
-            this.dataField = dataField;
-            this.includeNone = includeNone;
-            this.fallbackToTextField = fallbackToTextField;
         }
     }
 }

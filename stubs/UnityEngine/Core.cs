@@ -17,13 +17,11 @@ namespace UnityEngine
         // A destroyed object compares equal to null, as in Unity.
         public static bool operator ==(Object a, Object b) { return IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b); }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return !IsNull(o); }
         public override bool Equals(object o) { return ReferenceEquals(this, o); }
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name; }
         internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 
-        public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, Vector3.zero, Quaternion.identity); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
@@ -51,7 +49,6 @@ namespace UnityEngine
         public bool activeSelf { get; private set; }
         internal void SetActiveQuietly(bool value) { activeSelf = value; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -61,7 +58,6 @@ namespace UnityEngine
             Engine.Objects.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
         public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
         public void SetActive(bool value)
@@ -108,7 +104,7 @@ namespace UnityEngine
         internal GameObject go;
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go == null ? null : go.transform; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
+        public string tag { get { return go.tag; } }
         public override string name { get { return go == null ? base.name : go.name; } set { if (go == null) base.name = value; else go.name = value; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
     }
@@ -173,7 +169,7 @@ namespace UnityEngine
             get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
             set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
         }
-        public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+        public Transform parent { get { return parentTransform; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
@@ -318,20 +314,12 @@ namespace UnityEngine
             }
         }
 
+        // Each component is a copy of its fields, pointed at the copied object.
         internal static GameObject Clone(GameObject source, Transform parent)
-        {
-            Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-            GameObject clone = CloneTree(source, parent, map);
-            foreach (Object copy in map.Values) if (copy is Component) Remap(copy, map);
-            return clone;
-        }
-
-        static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
             GameObject go = new GameObject(source.name) { tag = source.tag, layer = source.layer };
             go.SetActiveQuietly(source.activeSelf);
             go.components.Clear();
-            map[source] = go;
             foreach (Component c in source.components)
             {
                 Component copy = (Component)c.ShallowCopy();
@@ -339,28 +327,10 @@ namespace UnityEngine
                 if (copy is MonoBehaviour b) { b.awoken = false; b.started = false; }
                 if (copy is Transform t) { t.children = new List<Transform>(); t.parentTransform = null; go.transform = t; }
                 go.components.Add(copy);
-                map[c] = copy;
             }
             if (parent != null) { go.transform.parentTransform = parent; parent.children.Add(go.transform); }
-            foreach (Transform child in source.transform.children) CloneTree(child.gameObject, go.transform, map);
+            foreach (Transform child in source.transform.children) Clone(child.gameObject, go.transform);
             return go;
-        }
-
-        // Fields that point into the cloned tree are pointed at the copies; lists are copied.
-        static void Remap(Object copy, Dictionary<Object, Object> map)
-        {
-            for (Type t = copy.GetType(); t != typeof(Component); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    object v = f.GetValue(copy);
-                    if (v is Object o && map.TryGetValue(o, out Object mapped)) f.SetValue(copy, mapped);
-                    else if (v is IList list && f.FieldType.IsGenericType && !(copy is Transform))
-                    {
-                        IList fresh = (IList)Activator.CreateInstance(f.FieldType);
-                        foreach (object item in list) fresh.Add(item is Object io && map.TryGetValue(io, out Object m) ? m : item);
-                        f.SetValue(copy, fresh);
-                    }
-                }
         }
 
         internal static void DestroyNow(Object obj)

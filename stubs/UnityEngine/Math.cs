@@ -44,11 +44,9 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 zero { get { return new Vector2(0, 0); } }
         public static Vector2 one { get { return new Vector2(1, 1); } }
-        public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-        public override string ToString() { return ((Vector3)this).ToString(); }
     }
 
     public struct Quaternion
@@ -61,7 +59,6 @@ namespace UnityEngine
         public float r, g, b, a;
         public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static Color blue { get { return new Color(0, 0, 1); } }
-        public static Color white { get { return new Color(1, 1, 1); } }
     }
 
     public struct Ray
@@ -94,7 +91,6 @@ namespace UnityEngine
             if (min == max) return min;
             return min < max ? rng.Next(min, max) : max + 1 + rng.Next(min - max);
         }
-        public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
     }
 
     /// <summary>Game time advances by a fixed step each frame.</summary>

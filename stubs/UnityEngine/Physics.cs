@@ -7,8 +7,7 @@ namespace UnityEngine
 {
     public abstract class Collider2D : Behaviour
     {
-        public Vector2 offset;
-        internal Vector3 center { get { return transform.position + (Vector3)offset; } }
+        internal Vector3 center { get { return transform.position; } }
         internal abstract Vector2 halfSize { get; }
         internal bool Overlaps(Collider2D other)
         {

@@ -62,7 +62,7 @@ namespace UnityEngine
         }
     }
 
-    public enum SystemLanguage { English, Chinese, ChineseSimplified, ChineseTraditional, Unknown }
+    public enum SystemLanguage { English, Chinese, ChineseSimplified }
 
     public static class Application
     {

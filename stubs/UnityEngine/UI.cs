@@ -20,7 +20,6 @@ namespace UnityEngine.Events
     {
         protected readonly List<TAction> listeners = new List<TAction>();
         public void AddListener(TAction call) { listeners.Add(call); }
-        public void RemoveListener(TAction call) { listeners.Remove(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
         protected IEnumerable<TAction> Live()
         {
@@ -91,7 +90,6 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Material material;
-        public Color color = Color.white;
     }
 
     public class Image : Graphic { public Sprite sprite; }
