@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Counts behind the fish unlock conditions; each Set adds its argument to the stored count.
+/// Counts behind the fish unlock conditions; each Set adds its argument to the stored count, but
+/// SetRankList stores the place on the leaderboard (read as 100, outside the top 100, until one is stored).
 /// </summary>
 public static class TaskFinishDB
 {
@@ -17,7 +18,7 @@ public static class TaskFinishDB
 
     public static int GetDownPath { get { return PlayerPrefs.GetInt(DownPathKey); } }
     public static int GetDownSuZi { get { return PlayerPrefs.GetInt(DownSuZiKey); } }
-    public static int GetRankList { get { return PlayerPrefs.GetInt(RankListKey); } }
+    public static int GetRankList { get { return PlayerPrefs.GetInt(RankListKey, 100); } }
     //累计存活时间，毫秒
     public static int GetAllLongTime { get { return PlayerPrefs.GetInt(AllLongTimeKey); } }
     public static int GetTaskFinishCount { get { return PlayerPrefs.GetInt(TaskFinishCountKey); } }
@@ -34,6 +35,11 @@ public static class TaskFinishDB
     public static void SetDowmSuZiCount(int count)
     {
         PlayerPrefs.SetInt(DownSuZiKey, GetDownSuZi + count);
+    }
+
+    public static void SetRankList(int place)
+    {
+        PlayerPrefs.SetInt(RankListKey, place);
     }
 
     public static void SetAllLongTime(int count)

@@ -19,6 +19,7 @@ public abstract class GameTest : IDisposable
         PlayerPrefs.DeleteAll();
         Engine.Clear();
         Engine.QuitRequested = false;
+        GooglePlayTest.Scores.Clear();
         UnityEngine.Random.InitState(1);
         Console.SetOut(Printed);
         Scenes.Setup();

@@ -55,17 +55,22 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void RankListButtonShowsTheLeaderboard()
+    public void RankListButtonShowsScoresReportedInOtherScenesAndARankedPlayerMeetsTheRankFish()
     {
         Load("Level_01");
+        Assert.DoesNotContain(8, CanGetFishDB.Instance.GetDict());
+        PlayerAccountDB.SetCurrentLongTime(3100);
+        Load("GameOver");
+        Host.Click("MainMenuBtn");
         Host.Click("RankListBtn");
-        Assert.Contains("leaderboard: best score 0", Printed.ToString());
+        Assert.Contains("leaderboard: best score 3", Printed.ToString());
+        Assert.Equal(1, TaskFinishDB.GetRankList);
+        Assert.Contains(8, CanGetFishDB.Instance.GetDict());
     }
 
     [Fact]
     public void ShopMarkerShowsAndSavesUnownedFishWhoseConditionIsMet()
     {
-        PlayerPrefs.SetInt(TaskFinishDB.RankListKey, 100);
         PlayerAccountDB.AddCoin(200);
         PlayerAccountDB.AddSpecail(50);
         OwnFisnIdDB.Instance.SaveTime(new List<int> { 3 });

@@ -127,7 +127,6 @@ public class ShopTests : GameTest
     [Fact]
     public void RedMarkersShowOnEntriesWhoseConditionIsMet()
     {
-        PlayerPrefs.SetInt(TaskFinishDB.RankListKey, 100);
         PlayerAccountDB.AddCoin(200);
         Load("Level_Shop");
         Assert.Equal(new[] { 2 }, Reds());

@@ -1,24 +1,27 @@
 // Stand-in for the leaderboard and sign-in plug-in, which is not available here: the player counts as
-// signed in, the best score reported is kept in memory, and the leaderboard is printed.
+// signed in, and the board is kept in memory for the whole run (it is the service's, so it outlives scene
+// loads). It holds this player's reported scores alone; each report stores the player's place on it.
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class GooglePlayTest : MonoBehaviour
 {
     public static GooglePlayTest Instence = null;
+    public static List<int> Scores = new List<int>();
     public bool isGooglePlay = true;
-    public int BestScore;
 
     void Awake()
     {
         Instence = this;
     }
 
+    static int BestScore { get { return Scores.Count == 0 ? 0 : Scores.Max(); } }
+
     public void SetBestScore(int score)
     {
-        if (score > BestScore)
-        {
-            BestScore = score;
-        }
+        Scores.Add(score);
+        TaskFinishDB.SetRankList(Scores.Count(s => s > BestScore) + 1);
         Debug.Log("leaderboard: score " + score + " reported, best " + BestScore);
     }
 
