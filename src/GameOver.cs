@@ -104,6 +104,8 @@ public class GameOver : MonoBehaviour {
 			TaskFinishDB.SetLookAdCount (1);
 			if (adEnum == AdEnum.AddCoin) {
 				LookAdAddCoinObj.SetActive (false);
+				// Range with ints excludes the upper bound, so the ad pays 5 to 10 coins.
+				AwardCoin = UnityEngine.Random.Range (5, 11);
 				CreatAward (0);
 			} else if (adEnum == AdEnum.OneMore) {
 
@@ -130,8 +132,6 @@ public class GameOver : MonoBehaviour {
 
 	private void SetOverValue()
 	{
-		// Must run first: on a repeat win it adds 30 special coins to the account before
-		// SpecailCoinCount is read from it below.
 		TaoShengJiangLi ();
 		BestTime = PlayerAccountDB.BestLongTime;
 		CurrentTime = PlayerAccountDB.CurrentLongTime;
@@ -143,9 +143,6 @@ public class GameOver : MonoBehaviour {
 			LookAdOneMoreClick ();
 			Debug.Log ("强制广告");
 		}
-		// Overwrites the 30 set in TaoShengJiangLi on a win; Range with ints excludes the upper
-		// bound, so this gives 5 to 10.
-		AwardCoin = UnityEngine.Random.Range (5, 11);
 		ShowNewTimeCard ();
 		ShowText ();
 	}
@@ -271,8 +268,7 @@ public class GameOver : MonoBehaviour {
 		string min = "00";
 		string sec = "00";
 		string mils = "00";
-		// For example, 83456 ms gives 01:23:456. Milliseconds are not zero-padded, so 5 ms shows
-		// as "5".
+		// For example, 83456 ms gives 01:23:456, and 5 ms shows as "005".
 		if ((((timer / 1000) / 60) < 10)) {
 			min = "0" + timer / 1000 / 60;
 		} else {
@@ -284,7 +280,7 @@ public class GameOver : MonoBehaviour {
 		} else {
 			sec = ((timer -timer/1000/60*1000*60)/1000).ToString ();
 		}
-		mils = (timer % 1000).ToString ();
+		mils = (timer % 1000).ToString ("000");
 		timertext.text = min + ":" + sec + ":" + mils;
 	}
 
@@ -326,10 +322,8 @@ public class GameOver : MonoBehaviour {
 			if (PlayerAccountDB.GetWinCount > 1) {
 				CreatAward (2);
 				AwardCoin = 30;
-				// Once set false, later payouts on this screen drip into special coins rather than
-				// coins.
+				// The 30 drip in as special coins; AddCoin sets IsCoin back when the drip ends.
 				IsCoin = false;
-				PlayerAccountDB.AddSpecail (30);
 				AwardSpecailCoinObj.SetActive (true);
 				AwardFishObj.SetActive (false);
 			} else {
@@ -444,7 +438,7 @@ public class GameOver : MonoBehaviour {
 	public void AddCoin()
 	{
 		// Pays one unit every 0.1 s until AwardCoin is spent, so 10 coins take about 1 s. It then
-		// cancels its own repeat.
+		// cancels its own repeat, and the next payout is in coins again.
 		if (AwardCoin > 0) {
 			if (IsCoin) {
 				PlayerAccountDB.AddCoin (1);
@@ -459,6 +453,7 @@ public class GameOver : MonoBehaviour {
 			}
 		} else {
 			CancelInvoke ("AddCoin");
+			IsCoin = true;
 		}
 	}
 

@@ -54,21 +54,30 @@ public class ResultsTests : GameTest
             Open();
             Assert.Equal(text, TextOf("DaoJiShiText"));
         }
-        Assert.Equal(new[] { "10:05:5", "00:09:87" }, new[] { TextOf("BestText"), TextOf("CurrentTimeText") });
+        Assert.Equal(new[] { "10:05:005", "00:09:087" }, new[] { TextOf("BestText"), TextOf("CurrentTimeText") });
         Assert.False(On("NewTimeLong") || On("ShareObject"));
         Assert.Equal(new[] { 605005, 1, 1 }, new[] { PlayerAccountDB.BestLongTime, PlayerAccountDB.TaskCannEW, PlayerAccountDB.CurrentTaskFinish });
     }
 
     [Fact]
-    public void LaterEscapePaysThirtySpecialCoins()
+    public void LaterEscapePaysThirtySpecialCoinsAndLaterPayoutsAreCoins()
     {
         PlayerAccountDB.SetGameWinOrLose(1);
         PlayerAccountDB.AddWinCount(2);
+        PlayerAccountDB.AddSpecail(45);
+        Claimable();
         Open();
-        Assert.Equal(30, PlayerAccountDB.SpecailCoin);
-        Assert.Equal("30", TextOf("SpecailCoinText"));
         Assert.True(On("TaoShengJiangliKuang") && On("AwardSpecailCoinObj"));
         Assert.False(On("AwardFishObj"));
+        Engine.Run(4);
+        Assert.Equal(75, PlayerAccountDB.SpecailCoin);
+        Assert.Equal("75", TextOf("SpecailCoinText"));
+        Host.Click("GetAwargObj");
+        Engine.Run(2.5f);
+        Assert.Equal((10, 75), (PlayerAccountDB.CoinCount, PlayerAccountDB.SpecailCoin));
+        Host.Click("LookAdAddCoinObj");
+        Engine.Run(FyberUIManger.AdLength + 2);
+        Assert.InRange(PlayerAccountDB.CoinCount, 15, 20);
     }
 
     [Fact]
@@ -127,6 +136,7 @@ public class ResultsTests : GameTest
         Engine.Run(1.3f);
         Assert.Equal("10", TextOf("CoinText"));
         Host.Click("DoubleAwardObj");
+        Engine.Run(FyberUIManger.AdLength);
         Assert.True(On("GotAwardObj"));
         Assert.False(On("DoubleAwardObj"));
         Assert.Equal(1, TaskFinishDB.GetLookAdCount);
@@ -138,14 +148,17 @@ public class ResultsTests : GameTest
     public void AdForCoinsAndAForcedAdEveryFourthDeath()
     {
         Open();
-        int award = GameOver.Instence.AwardCoin;
         Host.Click("LookAdAddCoinObj");
+        Assert.True(On("LookAdAddCoinObj"));
+        Engine.Run(FyberUIManger.AdLength);
         Assert.False(On("LookAdAddCoinObj"));
-        Engine.Run(2.5f);
-        Assert.Equal(award, PlayerAccountDB.CoinCount);
+        Engine.Run(2);
+        Assert.InRange(PlayerAccountDB.CoinCount, 5, 10);
         Assert.Equal(1, TaskFinishDB.GetLookAdCount);
         Open(4);
         Assert.Equal(2, Ads(Printed.ToString()));
+        Engine.Run(FyberUIManger.AdLength);
+        Assert.Equal(2, TaskFinishDB.GetLookAdCount);
         Open(5);
         Assert.Equal(2, Ads(Printed.ToString()));
     }
