@@ -86,7 +86,11 @@ public static class Host
         Engine.Step();
     }
 
-    /// <summary>After a frame, the scene's name, its active objects with their texts, and where the world objects are.</summary>
+    /// <summary>
+    /// After a frame, the scene's name, its active objects with their texts, and where the world objects are. Each
+    /// text is drawn as Unity's canvas would: its mesh is built, which runs its mesh effects, and where it has one,
+    /// the x of each letter follows the text.
+    /// </summary>
     public static void Show()
     {
         Engine.Step();
@@ -96,6 +100,20 @@ public static class Host
             if (!o.activeInHierarchy) continue;
             Text text = o.GetComponent<Text>();
             string where = o.transform is RectTransform ? "" : " at " + o.transform.position;
+            if (text != null && text.text != null)
+            {
+                VertexHelper mesh = text.BuildMesh();
+                if (o.GetComponent<BaseMeshEffect>() != null)
+                {
+                    where += " x";
+                    for (int i = 0; i < text.text.Length; i++)
+                    {
+                        UIVertex corner = default;
+                        mesh.PopulateUIVertex(ref corner, i * 4);
+                        if (text.text[i] != '\n') where += " " + corner.position.x;
+                    }
+                }
+            }
             Console.WriteLine("  " + o.name + (text != null ? " \"" + (text.text ?? "").Replace("\n", "\\n") + "\"" : "") + where);
         }
     }

@@ -111,13 +111,11 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void TitleLettersSpreadByPositionAndEachLineRestartsTheShift()
+    public void ShowDrawsTheTitleWithItsLettersSpreadAndEachLineRestartsTheShift()
     {
         Load("Level_01");
-        VertexHelper vh = Obj("Title").GetComponent<Text>().BuildMesh();
-        float X(int i) { UIVertex v = default; vh.PopulateUIVertex(ref v, i); return v.position.x; }
-        // "Escape\nthe Deep", spacing 2: vertices of E, e (0 and 3), t, h, p
-        Assert.Equal(new[] { 0f, 60f, 70f, 0f, 12f, 84f }, new[] { 0, 20, 23, 28, 32, 57 }.Select(X));
+        Host.Show();
+        Assert.Contains("Title \"Escape\\nthe Deep\" x 0 12 24 36 48 60 0 12 24 36 48 60 72 84\n", Printed.ToString().Replace("\r", ""));
     }
 
     [Fact]
