@@ -39,14 +39,36 @@ public static class Host
         else Console.WriteLine("commands: click NAME | key KEY [SECONDS] | drag NAME FROMX FROMY TOX TOY [SECONDS] | wait SECONDS | show | quit");
     }
 
-    /// <summary>Runs a frame (so a new scene has started), presses the active Button with that name, then runs a frame.</summary>
+    /// <summary>
+    /// Runs a frame (so a new scene has started), presses the active Button with that name unless an Image covers it,
+    /// then runs a frame.
+    /// </summary>
     public static void Click(string name)
     {
         Engine.Step();
         GameObject go = Engine.Objects.Find(o => o.name == name && o.activeInHierarchy && o.GetComponent<Button>() != null);
         if (go == null) { Console.WriteLine("no active button " + name); return; }
+        GameObject cover = CoveredBy(go);
+        if (cover != null) { Console.WriteLine(name + " is covered by " + cover.name); return; }
         try { go.GetComponent<Button>().onClick.Invoke(); } catch (Exception e) { Debug.LogError(e.GetType().Name + ": " + e.Message); }
         Engine.Step();
+    }
+
+    /// <summary>An active Image drawn over the object: a later sibling of it or of a parent, the order Unity draws and hits them in.</summary>
+    static GameObject CoveredBy(GameObject go)
+    {
+        for (Transform t = go.transform; t.parent != null; t = t.parent)
+        {
+            bool later = false;
+            for (int i = 0; i < t.parent.childCount; i++)
+            {
+                Transform sibling = t.parent.GetChild(i);
+                Image image = sibling.GetComponent<Image>();
+                if (later && image != null && image.isActiveAndEnabled) return sibling.gameObject;
+                later = later || sibling == t;
+            }
+        }
+        return null;
     }
 
     /// <summary>Holds a key for that long, one frame at least.</summary>

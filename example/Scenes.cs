@@ -179,7 +179,9 @@ public static class Scenes
         shop.StartGame = Label("StartGame", box).gameObject;
         shop.StartGameBtn = Btn("StartGameBtn", box, shop.ClickStartBtn, false);
         shop.BugFishZheZhao = Ui("BugFishZheZhao", box, false);
+        shop.BugFishZheZhao.AddComponent<Image>();
         shop.NeedUrlZheZhao = Btn("NeedUrlZheZhao", box, shop.ClickZheZhao, false);
+        shop.NeedUrlZheZhao.AddComponent<Image>();
         Btn("CloseBtn", box, shop.TuichuKuang);
         Btn("ReturnBtn", canvas, shop.ReturnBtn);
         BugFishAndShow book = Ui("BugFishAndShow", canvas).AddComponent<BugFishAndShow>();
@@ -187,6 +189,7 @@ public static class Scenes
         book.AnMaterial = new Material { name = "An" };
         Btn("CoinBuyBtn", shop.CoinBg, book.OnClickBug);
         Btn("SpecailBuyBtn", shop.SpecailCoinBg, book.OnClickBug);
+        Btn("OtherGetBtn", shop.OtherBg, book.OnClickBug);
         JugdeCanGetFishRedShow red = Ui("JugdeCanGetFishRedShow", canvas).AddComponent<JugdeCanGetFishRedShow>();
         for (int id = 1; id <= FishCount; id++)
         {

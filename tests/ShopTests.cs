@@ -43,11 +43,17 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void BuyingWithCoinsOrSpecialCoinsOwnsLightsChargesAndClearsTheMarker()
+    public void BuyingWithCoinsOrSpecialCoinsOrTakingATaskFishOwnsLightsChargesAndClearsTheMarker()
     {
-        PlayerAccountDB.AddCoin(250);
+        PlayerAccountDB.AddCoin(150);
         PlayerAccountDB.AddSpecail(60);
+        TaskFinishDB.SetEscape(1);
         Load("Level_Shop");
+        Host.Click("FishEntry2");
+        Host.Click("CoinBuyBtn");
+        Assert.Contains("CoinBuyBtn is covered by BugFishZheZhao", Printed.ToString());
+        Assert.Equal(150, PlayerAccountDB.CoinCount);
+        PlayerAccountDB.AddCoin(100);
         Host.Click("FishEntry2");
         Host.Click("CoinBuyBtn");
         Host.Click("FishEntry3");
@@ -57,6 +63,15 @@ public class ShopTests : GameTest
         Assert.Equal(new[] { 2, 3 }, OwnFisnIdDB.Instance.GetDict().Where(id => id > 1));
         Assert.DoesNotContain(2, Reds());
         Assert.True(Obj("StartGameBtn").activeSelf);
+        Assert.Contains(13, Reds());
+        Host.Click("FishEntry4");
+        Host.Click("NeedUrlZheZhao");
+        Host.Click("OtherGetBtn");
+        Host.Click("FishEntry13");
+        Host.Click("OtherGetBtn");
+        Assert.Equal((50, 10), (PlayerAccountDB.CoinCount, PlayerAccountDB.SpecailCoin));
+        Assert.Equal(new[] { "Light", "Light" }, new[] { Mat(4), Mat(13) });
+        Assert.DoesNotContain(13, Reds());
     }
 
     [Fact]
