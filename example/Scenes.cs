@@ -237,6 +237,7 @@ public static class Scenes
         page.ZhiNanAnimator = Ui("ZhiNanAnimator", canvas).AddComponent<Animator>();
 
         GameController game = Add<GameController>("GameController");
+        game.scale = 0;
         game.PaoPaoPrefab = Resources.Load<GameObject>("PaoPao");
         game.FirstEnterZhiYin = Ui("FirstEnterZhiYin", canvas, false);
         game.GetCoinAndSpecailParsent = Obj("CoinFlyParent", null, -10, 12).transform;
@@ -244,7 +245,7 @@ public static class Scenes
         game.SpecailObj = Obj("SpecailTarget", null, -7, 12).transform;
         game.CoinOrSpecailPrefabList.Add(Resources.Load<GameObject>("CoinFly"));
         game.CoinOrSpecailPrefabList.Add(Resources.Load<GameObject>("SpecailCoinFly"));
-        Btn("StartBtn", canvas, game.ClickStart);
+        GameObject start = Btn("StartBtn", canvas, game.ClickStart);
 
         CreatOtherElement creat = Add<CreatOtherElement>("CreatOtherElement");
         for (int i = 0; i < 5; i++) creat.DieEffectList.Add(Resources.Load<GameObject>("DieEffect" + i));
@@ -276,13 +277,15 @@ public static class Scenes
             power.PowerList.Add(gap.transform);
         }
 
-        JoyStick stick = Ui("JoyStick", canvas).AddComponent<JoyStick>();
+        JoyStick stick = Ui("JoyStick", canvas, false).AddComponent<JoyStick>();
         stick.viewport = (RectTransform)Ui("JoyViewport", stick.gameObject).transform;
         stick.viewport.sizeDelta = new Vector2(200, 200);
         stick.content = (RectTransform)Ui("JoyKnob", stick.viewport.gameObject).transform;
-        RectTransform touch = (RectTransform)Ui("TouchArea", canvas).transform;
+        RectTransform touch = (RectTransform)Ui("TouchArea", canvas, false).transform;
         touch.sizeDelta = new Vector2(Screen.width, Screen.height);
         touch.gameObject.AddComponent<ImputDownFigerToPlayerMove>();
+        // The start button's other entries: it hides itself, and steering is shown from then on.
+        start.GetComponent<Button>().onClick.AddListener(() => { start.SetActive(false); stick.gameObject.SetActive(true); touch.gameObject.SetActive(true); });
         UI_DragElementDirction guide = Guide(canvas, true);
         guide.SetBgObj = page.ShowPanel;
         Btn("GuideExitBtn", guide.gameObject, guide.TuiChuClick);

@@ -54,6 +54,7 @@ public class PlayerMove : MonoBehaviour
         if (col != null)
         {
             VoiceContorller.Instence.PlayChuDian();
+            PlayAnimRabbit.Player_DieDianWang();
             GameController.Instence.PlayerActive = false;
             CreatOtherElement.Instence.CreatDieEffect(3, this.transform, false, 0);
             GameOver();
@@ -141,6 +142,7 @@ public class PlayerMove : MonoBehaviour
             else if (other.tag == "Boss")
             {
                 VoiceContorller.Instence.PlayBoss();
+                PlayAnimRabbit.Player_DieBoss();
                 GameController.Instence.PlayerActive = false;
                 CreatOtherElement.Instence.CreatDieEffect(2, this.transform, false, 0.5f);
                 // Two effects with different delays (0.5 and 0.3) are layered for a boss death.
@@ -150,6 +152,7 @@ public class PlayerMove : MonoBehaviour
             else if (other.tag == "Power")
             {
                 VoiceContorller.Instence.PlayChuDian();
+                PlayAnimRabbit.Player_DieDianWang();
                 GameController.Instence.PlayerActive = false;
                 CreatOtherElement.Instence.CreatDieEffect(3, this.transform, false, 0f);
                 GameOver();

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Progress of the current All* task, kept across rounds; each Set stores the value given.
+/// Progress of the current All* task, kept across rounds; each Set stores the value given, and a stored
+/// value below 0 (GameConTask's reset values) reads as 0.
 /// </summary>
 public static class TaskBarDB
 {
@@ -11,10 +12,10 @@ public static class TaskBarDB
     public const string AllEatSmallKey = "TaskBarAllEatSmall";
 
     //累计存活时间，毫秒
-    public static int GetAllLifeTime { get { return PlayerPrefs.GetInt(AllLifeTimeKey); } }
-    public static int GetAllCoin { get { return PlayerPrefs.GetInt(AllCoinKey); } }
-    public static int GetAllSpecailCoin { get { return PlayerPrefs.GetInt(AllSpecailCoinKey); } }
-    public static int GetAllEatSmall { get { return PlayerPrefs.GetInt(AllEatSmallKey); } }
+    public static int GetAllLifeTime { get { return System.Math.Max(0, PlayerPrefs.GetInt(AllLifeTimeKey)); } }
+    public static int GetAllCoin { get { return System.Math.Max(0, PlayerPrefs.GetInt(AllCoinKey)); } }
+    public static int GetAllSpecailCoin { get { return System.Math.Max(0, PlayerPrefs.GetInt(AllSpecailCoinKey)); } }
+    public static int GetAllEatSmall { get { return System.Math.Max(0, PlayerPrefs.GetInt(AllEatSmallKey)); } }
 
     public static void SetAllLifeTime(int value)
     {

@@ -52,7 +52,11 @@ public class RoundTests : GameTest
     public void StartRunsTheTimerSpawnsAndShowsTheGuide()
     {
         PlayerAccountDB.SetGameWinOrLose(1);
-        Begin();
+        Load("MainScene");
+        Assert.False(Obj("TouchArea").activeSelf || Obj("JoyStick").activeSelf);
+        Host.Click("StartBtn");
+        Assert.False(Obj("StartBtn").activeSelf);
+        Assert.True(Obj("TouchArea").activeSelf && Obj("JoyStick").activeSelf);
         Engine.Run(1.1f);
         Assert.Equal("00:01", TextOf("TimeText"));
         Assert.Equal(1, Count("Coin"));
@@ -164,13 +168,16 @@ public class RoundTests : GameTest
     [Fact]
     public void DieBallBossAndBarrierKill()
     {
-        foreach (var (prefab, effect, sound) in new[] { ("DieBall", 1, "Qiu"), ("Boss", 4, "Boss"), ("HoriPower", 3, "ChuDian") })
+        foreach (var (prefab, effect, sound, death) in new[] { ("DieBall", 1, "Qiu", "die2"), ("Boss", 4, "Boss", "die2"), ("HoriPower", 3, "ChuDian", "die3") })
         {
             Begin();
+            int from = Printed.ToString().Length;
             Eat(prefab);
             Assert.False(Game.IsStart || Game.PlayerActive);
             Assert.NotNull(Obj("DieEffect" + effect + "(Clone)"));
-            Assert.Contains("sound: " + sound + "\n", Printed.ToString().Replace("\r", ""));
+            string said = Printed.ToString().Substring(from).Replace("\r", "");
+            Assert.Contains("sound: " + sound + "\n", said);
+            Assert.Contains("spine: play " + death + " on track 0\n", said);
         }
         Assert.Equal(3, PlayerAccountDB.PlayerDieCount);
     }
@@ -179,8 +186,11 @@ public class RoundTests : GameTest
     public void SizeStaysWithinItsLimitsAndEatenFoodIsReplaced()
     {
         Begin();
+        Eat("BigFood");
+        Assert.Same(Game.FishList[1], Player);
         Eat("SmallFood");
         Eat("SmallFood");
+        Assert.Same(Game.FishList[0], Player);
         Assert.Equal(0, Game.scale);
         Assert.Equal(2, Count("SmallFood"));
         Eat("BigFood");
@@ -190,7 +200,7 @@ public class RoundTests : GameTest
         Eat("BigFood");
         Assert.Equal(2, Game.scale);
         Assert.False(Game.IsStart);
-        Assert.Equal(2, Count("BigFood"));
+        Assert.Equal(3, Count("BigFood"));
     }
 
     [Fact]
@@ -234,6 +244,10 @@ public class RoundTests : GameTest
     public void TaskKindsCountTheirOwnProgress()
     {
         Task(7);
+        TaskBarDB.SetAllCoin(-10);
+        Begin();
+        Assert.Equal("0/10", TextOf("TaskBarText"));
+        Load("Level_01");
         TaskBarDB.SetAllCoin(8);
         Begin();
         Eat("Coin");
@@ -242,6 +256,7 @@ public class RoundTests : GameTest
         Task(5);
         Begin();
         Engine.Run(0.5f);
+        Eat("BigFood");
         Eat("BigFood");
         Assert.Equal(0, GameConTask.Instence.KeepNotBigTime);
         Assert.False(Obj("BarPanel").activeSelf);
@@ -309,6 +324,7 @@ public class RoundTests : GameTest
         Assert.InRange(boss.transform.position.x, -9.5f, -8.5f);
         Assert.Equal(180, boss.transform.localEulerAngles.y);
         Assert.True(low.transform.position.y > -16 && high.transform.position.y < 14.5f);
+        Eat("BigFood");
         Eat("BigFood");
         Eat("BigFood");
         Engine.Run(0.4f);
