@@ -55,6 +55,13 @@ public static class Scenes
         return go;
     }
 
+    static BoxCollider2D Box(string name, GameObject parent, float x, float y, float width, float height)
+    {
+        BoxCollider2D box = Obj(name, parent, x, y).AddComponent<BoxCollider2D>();
+        box.size = new Vector2(width, height);
+        return box;
+    }
+
     static T Add<T>(string name, GameObject parent = null) where T : Component, new() { return Obj(name, parent).AddComponent<T>(); }
 
     static void Sounds()
@@ -66,11 +73,15 @@ public static class Scenes
         Add<QuitGame>("QuitGame");
     }
 
-    static GameObject Prefab(string name, string tag, string layer, float radius)
+    // Elements are triggers; the player forms are solid and carry a Rigidbody2D, so the arena's edge holds them in.
+    static GameObject Prefab(string name, string tag, string layer, float radius, float width = 0, float height = 0)
     {
         GameObject go = new GameObject(name) { tag = tag, layer = System.Math.Max(0, LayerMask.NameToLayer(layer)) };
         go.AddComponent<GameElement>();
         if (radius > 0) go.AddComponent<CircleCollider2D>().radius = radius;
+        else go.AddComponent<BoxCollider2D>().size = new Vector2(width, height);
+        go.GetComponent<Collider2D>().isTrigger = tag != "Player";
+        if (tag == "Player") go.AddComponent<Rigidbody2D>();
         Resources.Register(name, go);
         return go;
     }
@@ -82,8 +93,8 @@ public static class Scenes
         Prefab("SmallFood", "Small", "CoinAndSmall", 0.5f);
         Prefab("Coin", "Coin", "CoinAndSmall", 0.5f);
         Prefab("Boss", "Boss", "Default", 1.5f).AddComponent<PursuitPlayer>().speed = 0.2f;
-        Prefab("HoriPower", "Power", "Power", 0).AddComponent<BoxCollider2D>().size = new Vector2(24, 1);
-        Prefab("VerPower", "Power", "Power", 0).AddComponent<BoxCollider2D>().size = new Vector2(1, 24);
+        Prefab("HoriPower", "Power", "Power", 0, 24, 1);
+        Prefab("VerPower", "Power", "Power", 0, 1, 24);
         Prefab("SpecailCoin", "SpecailCoin", "Default", 0.5f);
         string[] forms = { "PlayerSmall", "PlayerNormal", "PlayerBig" };
         for (int i = 0; i < 3; i++)
@@ -219,10 +230,14 @@ public static class Scenes
         music.BgMusic = Resources.Load<AudioClip>("BgMusic");
         music.SpecailBgMusic = Resources.Load<AudioClip>("SpecailBgMusic");
         Add<LoadPlayerPrafabs>("LoadPlayerPrafabs").SelectId = 8;
+        // The die balls' walls (triggers that DownAddFroce bounces off by name), then the solid edge just inside
+        // PlayerMove's limits, broken at the exit slots (x ±20, y ±6), where each slot's door stands; a die ball
+        // never touches a wall and the edge at once.
         string[] walls = { "Top", "Bottem", "Left", "Right" };
         float[,] wallBox = { { 0, 15.5f, 50, 1 }, { 0, -17.5f, 50, 1 }, { -21.5f, 0, 1, 40 }, { 21.5f, 0, 1, 40 } };
-        for (int i = 0; i < 4; i++)
-            Obj(walls[i], null, wallBox[i, 0], wallBox[i, 1]).AddComponent<BoxCollider2D>().size = new Vector2(wallBox[i, 2], wallBox[i, 3]);
+        for (int i = 0; i < 4; i++) Box(walls[i], null, wallBox[i, 0], wallBox[i, 1], wallBox[i, 2], wallBox[i, 3]).isTrigger = true;
+        float[,] edge = { { 0, 13.5f, 40, 1 }, { 0, -13.5f, 40, 1 }, { 19.5f, 11, 1, 6 }, { 19.5f, 0, 1, 8 }, { 19.5f, -11, 1, 6 }, { -19.5f, 11, 1, 6 }, { -19.5f, 0, 1, 8 }, { -19.5f, -11, 1, 6 } };
+        for (int i = 0; i < 8; i++) Box("Edge" + i, null, edge[i, 0], edge[i, 1], edge[i, 2], edge[i, 3]);
 
         GameObject canvas = Ui("Canvas");
         UI_GamePage page = canvas.AddComponent<UI_GamePage>();
@@ -269,7 +284,7 @@ public static class Scenes
         {
             GameObject slot = Obj("ExitSlot" + i, exit.gameObject, i < 2 ? -20 : 20, i % 2 == 0 ? 6 : -6);
             Obj("ExitFrame" + i, slot);
-            Obj("ExitDoor" + i, slot);
+            Box("ExitDoor" + i, slot, i < 2 ? 0.5f : -0.5f, 0, 1, 4);
             exit.PowerList.Add(slot.transform);
             GameObject gap = Obj("PowerSlot" + i, power.gameObject, -15 + 10 * i, 14);
             Obj("PowerPylon" + i, gap);

@@ -203,22 +203,30 @@ public class RoundTests : GameTest
         Assert.Equal(3, Count("BigFood"));
     }
 
-    [Fact]
-    public void LeavingTheArenaIsAnEscapeWin()
+    // Puts the fish 3 units inside the edge at that height and holds the pointer on the far side for a second.
+    static void SwimOut(Vector3 slot)
     {
-        var edges = new[] { new Vector3(20, 0, 0), new Vector3(-20, 0, 0), new Vector3(0, 14, 0), new Vector3(0, -14, 0) };
-        for (int i = 0; i < 4; i++)
+        Player.transform.position = new Vector3(slot.x * 0.85f, slot.y, 0);
+        Vector3 at = Camera.main.WorldToScreenPoint(new Vector3(slot.x * 1.5f, slot.y, 0));
+        Host.Drag("TouchArea", at, at, 1);
+    }
+
+    [Fact]
+    public void TheEdgeAndClosedDoorsHoldTheFishInAndItEscapesThroughTheOpenSlot()
+    {
+        Begin();
+        SetExit exit = SetExit.Instence;
+        Engine.Call(exit, "SetExitNumber");
+        Vector3 open = exit.PowerList[exit.CurrentIndex].position;
+        foreach (Vector3 held in new[] { new Vector3(20, 0, 0), new Vector3(-open.x, open.y, 0) })
         {
-            Begin();
-            Player.transform.position = new Vector3(19.9f, -13.9f, 0);
-            Engine.Step();
+            SwimOut(held);
             Assert.True(Game.IsStart);
-            Player.transform.position = edges[i];
-            Engine.Step();
-            Assert.False(Game.IsStart);
-            Assert.Equal(i + 1, TaskFinishDB.GetEscape);
+            Assert.InRange(Math.Abs(Player.transform.position.x), 18.5f, 19);
         }
-        Assert.Equal(4, PlayerAccountDB.GetWinCount);
+        SwimOut(open);
+        Assert.False(Game.IsStart);
+        Assert.Equal((1, 1, 1), (TaskFinishDB.GetEscape, PlayerAccountDB.GetWinCount, PlayerAccountDB.GetGameWinOrLose));
         Engine.Run(2.1f);
         Assert.Equal("GameOver", Scene);
         Assert.True(Obj("TaoShengJiangliKuang").activeSelf);
@@ -319,11 +327,14 @@ public class RoundTests : GameTest
         Begin();
         Random.InitState(1);
         GameObject boss = Put("Boss", new Vector3(-10, 0, 0));
-        GameObject low = Put("DieBall", new Vector3(5, -16.6f, 0)), high = Put("DieBall", new Vector3(5, 15, 0));
+        // On the bottom and right walls, the second by a closed exit slot.
+        DownAddFroce low = Put("DieBall", new Vector3(5, -16.6f, 0)).GetComponent<DownAddFroce>(), right = Put("DieBall", new Vector3(21, 6, 0)).GetComponent<DownAddFroce>();
+        Engine.Step();
+        Assert.True(low.y > 0 && right.x < 0);
         Engine.Run(0.5f);
         Assert.InRange(boss.transform.position.x, -9.5f, -8.5f);
         Assert.Equal(180, boss.transform.localEulerAngles.y);
-        Assert.True(low.transform.position.y > -16 && high.transform.position.y < 14.5f);
+        Assert.True(low.transform.position.y > -16.6f && right.transform.position.x < 21);
         Eat("BigFood");
         Eat("BigFood");
         Eat("BigFood");

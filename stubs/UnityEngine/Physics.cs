@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine (not available here): 2D trigger contacts between circle and box colliders, the
-// overlap query and layers the game's scripts use, and a 3D raycast that hits nothing (there are no 3D colliders).
+// Stand-in for the Unity engine (not available here): 2D trigger contacts between circle and box colliders, a
+// Rigidbody2D's circle pushed out of solid boxes, the overlap query and layers the game's scripts use, and a 3D
+// raycast that hits nothing (there are no 3D colliders).
 using System;
 using System.Collections.Generic;
 
@@ -7,6 +8,7 @@ namespace UnityEngine
 {
     public abstract class Collider2D : Behaviour
     {
+        public bool isTrigger;
         internal Vector3 center { get { return transform.position; } }
         internal abstract Vector2 halfSize { get; }
         internal bool Overlaps(Collider2D other)
@@ -40,6 +42,21 @@ namespace UnityEngine
     {
         public Vector2 size = Vector2.one;
         internal override Vector2 halfSize { get { return size * 0.5f; } }
+
+        /// <summary>How far a circle at point must move to leave this box (zero if it is clear).</summary>
+        internal Vector3 PushOut(Vector3 point, float radius)
+        {
+            Vector3 c = center;
+            Vector2 h = halfSize;
+            float dx = point.x - c.x, dy = point.y - c.y;
+            float ox = dx - Math.Max(-h.x, Math.Min(h.x, dx)), oy = dy - Math.Max(-h.y, Math.Min(h.y, dy));
+            float outside = (float)Math.Sqrt(ox * ox + oy * oy);
+            if (outside > 0) return outside >= radius ? Vector3.zero : new Vector3(ox, oy, 0) * ((radius - outside) / outside);
+            // The centre is inside: out through the nearer side.
+            return h.x - Math.Abs(dx) < h.y - Math.Abs(dy)
+                ? new Vector3(Math.Sign(dx) * (h.x - Math.Abs(dx) + radius), 0, 0)
+                : new Vector3(0, Math.Sign(dy) * (h.y - Math.Abs(dy) + radius), 0);
+        }
     }
 
     public class Rigidbody2D : Component { }
@@ -57,7 +74,10 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Each frame, every pair that overlaps and did not the frame before gets OnTriggerEnter2D on both objects.</summary>
+    /// <summary>
+    /// Each frame, a Rigidbody2D's solid (non-trigger) circle is pushed out of the solid boxes it overlaps;
+    /// then every pair with a trigger in it that overlaps and did not the frame before gets OnTriggerEnter2D on both.
+    /// </summary>
     public static class Physics2D
     {
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
@@ -77,10 +97,16 @@ namespace UnityEngine
         internal static void Step()
         {
             List<Collider2D> all = Colliders();
+            foreach (Collider2D body in all)
+                if (body is CircleCollider2D circle && !body.isTrigger && body.GetComponent<Rigidbody2D>() != null)
+                    foreach (Collider2D solid in all)
+                        if (solid is BoxCollider2D box && !box.isTrigger && box.gameObject != body.gameObject)
+                            body.transform.position += box.PushOut(body.center, circle.radius);
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
-                    if (all[i].gameObject != all[j].gameObject && all[i].Overlaps(all[j])) now.Add((all[i], all[j]));
+                    if ((all[i].isTrigger || all[j].isTrigger) && all[i].gameObject != all[j].gameObject && all[i].Overlaps(all[j]))
+                        now.Add((all[i], all[j]));
             HashSet<(Collider2D, Collider2D)> before = touching;
             touching = now;
             foreach (var pair in now)
