@@ -203,7 +203,7 @@ public class RoundTests : GameTest
         Assert.Equal(3, Count("BigFood"));
     }
 
-    // Puts the fish 3 units inside the edge at that height and holds the pointer on the far side for a second.
+    // Puts the fish 3 units inside the arena's limit at that height and holds the pointer beyond it for a second.
     static void SwimOut(Vector3 slot)
     {
         Player.transform.position = new Vector3(slot.x * 0.85f, slot.y, 0);
