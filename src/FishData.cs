@@ -69,9 +69,6 @@ public class FishData : MonoBehaviour
             StartGame = ChStartGame;
         }
 
-        // The buy panel always gets the Chinese name, whatever the language setting.
-        BugFishAndShow.Instence.BuyFishChName = configInfo.ChFishName;
-        BugFishAndShow.Instence.StartGame = StartGame;
         Fishprefab = configInfo.Fishprefab;
     }
 
@@ -91,6 +88,9 @@ public class FishData : MonoBehaviour
     {
         ownFishID = OwnFisnIdDB.Instance.GetDict();
         BugFishAndShow.Instence.BugFishId = FishId;
+        // The buy panel always gets the Chinese name, whatever the language setting.
+        BugFishAndShow.Instence.BuyFishChName = configInfo.ChFishName;
+        BugFishAndShow.Instence.StartGame = StartGame;
         // Both start controls are hidden first so that only an owned fish turns them back on.
         m_DragShopBg.StartGameBtn.SetActive(false);
 

@@ -34,6 +34,7 @@ public class ShopTests : GameTest
         Load("Level_Shop");
         Host.Click("FishEntry12");
         Assert.Equal("Octopus|Watch 5 ads|0/5", TextOf("FishNameText") + "|" + TextOf("FishNeedText") + "|" + TextOf("CurrentFinishText"));
+        Assert.Equal("章鱼", BugFishAndShow.Instence.BuyFishChName);
         Assert.True(Obj("BugFishZheZhao").activeSelf);
         Assert.False(Obj("StartGameBtn").activeSelf);
         Host.Click("FishEntry1");
