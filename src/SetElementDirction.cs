@@ -15,6 +15,11 @@ public class SetElementDirction : MonoBehaviour {
         CreatElementDirction();
     }
 
+    void OnDestroy()
+    {
+        SystemCommonEvent.Instance.UpdateUILanguageEvent.RemoveListener(OnLanguageEvent_Click);
+    }
+
     private void OnLanguageEvent_Click(OpenCloseSettign arg0)
     {
         if (arg0 == OpenCloseSettign.UILanguage)

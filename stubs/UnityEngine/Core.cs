@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (not available here): objects, components, transforms and the frame loop that runs
-// the game's scripts the way Unity does (Awake, Start, Update, Invoke, coroutines, deferred Destroy, scene loads).
+// the game's scripts the way Unity does (Awake, Start, Update, OnDestroy, Invoke, coroutines, deferred Destroy, scene
+// loads).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -340,7 +341,11 @@ namespace UnityEngine
             {
                 foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
                 if (go.transform.parentTransform != null) go.transform.parentTransform.children.Remove(go.transform);
-                foreach (Component c in go.components) c.destroyed = true;
+                foreach (Component c in go.components)
+                {
+                    if (c is MonoBehaviour b && b.awoken) Call(b, "OnDestroy");
+                    c.destroyed = true;
+                }
                 Objects.Remove(go);
                 go.destroyed = true;
             }

@@ -20,6 +20,7 @@ namespace UnityEngine.Events
     {
         protected readonly List<TAction> listeners = new List<TAction>();
         public void AddListener(TAction call) { listeners.Add(call); }
+        public void RemoveListener(TAction call) { listeners.Remove(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
         protected IEnumerable<TAction> Live()
         {
