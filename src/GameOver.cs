@@ -104,15 +104,17 @@ public class GameOver : MonoBehaviour {
 			TaskFinishDB.SetLookAdCount (1);
 			if (adEnum == AdEnum.AddCoin) {
 				LookAdAddCoinObj.SetActive (false);
+				AddLeftSpecail ();
 				// Range with ints excludes the upper bound, so the ad pays 5 to 10 coins.
-				AwardCoin = UnityEngine.Random.Range (5, 11);
+				AwardCoin += UnityEngine.Random.Range (5, 11);
 				CreatAward (0);
 			} else if (adEnum == AdEnum.OneMore) {
 
 			} else if (adEnum == AdEnum.FinishTaskAward) {
 				// The task reward is paid again here on top of any single claim, which is what
 				// makes this branch a double reward.
-				AwardCoin = PlayerAccountDB.GetCurrentTaskAwardCoin;
+				AddLeftSpecail ();
+				AwardCoin += PlayerAccountDB.GetCurrentTaskAwardCoin;
 				CreatAward (1);
 				JingDuObj.SetActive (false);
 				DoubleAwardObj.SetActive (false);
@@ -322,7 +324,8 @@ public class GameOver : MonoBehaviour {
 			if (PlayerAccountDB.GetWinCount > 1) {
 				CreatAward (2);
 				AwardCoin = 30;
-				// The 30 drip in as special coins; AddCoin sets IsCoin back when the drip ends.
+				// The 30 drip in as special coins; AddCoin sets IsCoin back when the drip ends, and a
+				// coin payout that starts before then credits the special coins left at once.
 				IsCoin = false;
 				AwardSpecailCoinObj.SetActive (true);
 				AwardFishObj.SetActive (false);
@@ -419,7 +422,8 @@ public class GameOver : MonoBehaviour {
 	public void GetSingleAward()
 	{
 		VoiceContorller.Instence.PlayDiJi ();
-		AwardCoin = PlayerAccountDB.GetCurrentTaskAwardCoin;
+		AddLeftSpecail ();
+		AwardCoin += PlayerAccountDB.GetCurrentTaskAwardCoin;
 		CreatAward (1);
 		// Marks the reward as claimed so JudgeTask shows the claimed state next time.
 		PlayerAccountDB.SetAGetAward (0); 
@@ -459,6 +463,19 @@ public class GameOver : MonoBehaviour {
 
 	public void AddCoinAdSucc()
 	{
+		// One drip at a time: a payout added while another drips joins it.
+		CancelInvoke ("AddCoin");
 		InvokeRepeating ("AddCoin", 0f, 0.1f);
+	}
+
+	// Credits the special coins still to drip, so that the coins added next drip in as coins.
+	private void AddLeftSpecail()
+	{
+		if (!IsCoin) {
+			PlayerAccountDB.AddSpecail (AwardCoin);
+			SpecailCoinText.text = PlayerAccountDB.SpecailCoin.ToString ();
+			AwardCoin = 0;
+			IsCoin = true;
+		}
 	}
 }

@@ -78,6 +78,16 @@ public class ResultsTests : GameTest
         Host.Click("LookAdAddCoinObj");
         Engine.Run(FyberUIManger.AdLength + 2);
         Assert.InRange(PlayerAccountDB.CoinCount, 15, 20);
+        // The coin ad and the claim come while the 30 still drip: those left are credited, the coins drip in as coins.
+        int coins = PlayerAccountDB.CoinCount;
+        Claimable();
+        Open();
+        Host.Click("LookAdAddCoinObj");
+        Engine.Run(FyberUIManger.AdLength + 0.2f);
+        Host.Click("GetAwargObj");
+        Engine.Run(3);
+        Assert.Equal(105, PlayerAccountDB.SpecailCoin);
+        Assert.InRange(PlayerAccountDB.CoinCount, coins + 15, coins + 20);
     }
 
     [Fact]
