@@ -422,9 +422,9 @@ public class CreatOtherElement : MonoBehaviour {
             CreadDieObj.transform.localPosition = Vector3.zero;
             CreadDieObj.transform.localEulerAngles = Vector3.zero;
         }
-        // Copies the target's local rotation even when not parented, overwriting the zero rotation
-        // set just above.
-        CreadDieObj.transform.localEulerAngles = pst.localEulerAngles;
+        // An effect that is not parented copies the target's rotation; a parented one turns with it.
+        else
+            CreadDieObj.transform.localEulerAngles = pst.localEulerAngles;
         // Hides the player after the delay only if PlayerActive is false by then, so the effect
         // can play out first.
         this.Invoke("SetFalse", time);

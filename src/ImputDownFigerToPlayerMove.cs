@@ -61,9 +61,10 @@ public class ImputDownFigerToPlayerMove : MonoBehaviour,  IPointerDownHandler, I
 	}
 	public void OnDrag (PointerEventData eventData)
 	{
+		// m_AngleTrans is set by Update during a started game; before that the drag does nothing.
+		if (m_AngleTrans == null)
+			return;
 		ImputPst = Input.mousePosition;
-		// Needs m_AngleTrans to have been set by Update during a started game; before that it is
-		// null.
 		PlayerMoveDiec = Camera.main.WorldToScreenPoint (m_AngleTrans.position);
 		Dirction = ImputPst - PlayerMoveDiec;
 	}
@@ -71,6 +72,8 @@ public class ImputDownFigerToPlayerMove : MonoBehaviour,  IPointerDownHandler, I
 	public void OnPointerDown (PointerEventData eventData)
 	{
 		IsUp = false;
+		if (m_AngleTrans == null)
+			return;
 		ImputPst = Input.mousePosition;
 		PlayerMoveDiec = Camera.main.WorldToScreenPoint (m_AngleTrans.position);
 		Dirction = ImputPst - PlayerMoveDiec;
