@@ -7,12 +7,12 @@ using System.Text;
 public class OwnFisnIdDB
 {
     public static OwnFisnIdDB Instance = new OwnFisnIdDB();
-    public const string levelTimeKey = "OwnFishDataTable";
+    public const string FishIdKey = "OwnFishDataTable";
 
-    public List<int> SaveTime(List<int> currentDict)
+    public List<int> SaveId(List<int> currentDict)
     {
         string txt = GetTxtByList(currentDict);
-        PlayerPrefs.SetString(levelTimeKey, txt);
+        PlayerPrefs.SetString(FishIdKey, txt);
         // Reads the stored text back in, so the returned list always contains fish 1 as well.
         return GetDict();
     }
@@ -48,7 +48,7 @@ public class OwnFisnIdDB
         // Fish 1 is always owned: the list starts with it even if the stored text also holds 1,
         // which gives a duplicate.
         List<int> dict = GetEmptyDict();
-        string str = PlayerPrefs.GetString(levelTimeKey);
+        string str = PlayerPrefs.GetString(FishIdKey);
         if (string.IsNullOrEmpty(str))
         {
             return dict;
@@ -82,6 +82,6 @@ public class OwnFisnIdDB
     /// </summary>
     public void ClearAll()
     {
-        PlayerPrefs.SetString(levelTimeKey, "1,");
+        PlayerPrefs.SetString(FishIdKey, "1,");
     }
 }

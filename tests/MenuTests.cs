@@ -73,7 +73,7 @@ public class MenuTests : GameTest
     {
         PlayerAccountDB.AddCoin(200);
         PlayerAccountDB.AddSpecail(50);
-        OwnFisnIdDB.Instance.SaveTime(new List<int> { 3 });
+        OwnFisnIdDB.Instance.SaveId(new List<int> { 3 });
         Load("Level_01");
         Assert.True(Obj("ShopRed").activeSelf);
         Assert.Equal(new[] { 2 }, CanGetFishDB.Instance.GetDict());

@@ -23,7 +23,7 @@ public class ShopTests : GameTest
     [Fact]
     public void OwnedFishAndFishOneAreLitInThePictureBook()
     {
-        OwnFisnIdDB.Instance.SaveTime(new List<int> { 4 });
+        OwnFisnIdDB.Instance.SaveId(new List<int> { 4 });
         Load("Level_Shop");
         Assert.Equal(new[] { "Light", "An", "An", "Light" }, Enumerable.Range(1, 4).Select(Mat));
     }
@@ -93,7 +93,7 @@ public class ShopTests : GameTest
     [Fact]
     public void CloseHidesTheBoxStartLoadsTheRoundAndReturnGoesToTheMenu()
     {
-        OwnFisnIdDB.Instance.SaveTime(new List<int> { 5 });
+        OwnFisnIdDB.Instance.SaveId(new List<int> { 5 });
         Load("Level_Shop");
         Host.Click("FishEntry5");
         Host.Click("CloseBtn");
@@ -167,11 +167,11 @@ public class ShopTests : GameTest
     [Fact]
     public void SpaceClearsOwnedAndCanGetListsAndQGrantsTaskProgress()
     {
-        OwnFisnIdDB.Instance.SaveTime(new List<int> { 4 });
+        OwnFisnIdDB.Instance.SaveId(new List<int> { 4 });
         CanGetFishDB.Instance.SaveId(new List<int> { 8 });
         Load("Level_Shop");
         Host.Key(KeyCode.Space, 0);
-        Assert.Equal("1,", PlayerPrefs.GetString(OwnFisnIdDB.levelTimeKey));
+        Assert.Equal("1,", PlayerPrefs.GetString(OwnFisnIdDB.FishIdKey));
         Assert.Empty(CanGetFishDB.Instance.GetDict());
         Host.Key(KeyCode.Q, 0);
         Assert.Equal((1, 1000, 1, 5), (TaskFinishDB.GetEscape, TaskFinishDB.GetAllLongTime, TaskFinishDB.GetCommentOurGame, TaskFinishDB.GetLookAdCount));
@@ -182,9 +182,9 @@ public class ShopTests : GameTest
     {
         Assert.Equal(new[] { 1 }, OwnFisnIdDB.Instance.GetDict());
         Assert.Empty(CanGetFishDB.Instance.GetDict());
-        Assert.Equal(new[] { 1, 4, 7 }, OwnFisnIdDB.Instance.SaveTime(new List<int> { 4, 7 }));
+        Assert.Equal(new[] { 1, 4, 7 }, OwnFisnIdDB.Instance.SaveId(new List<int> { 4, 7 }));
         Assert.Equal(new[] { 2, 8 }, CanGetFishDB.Instance.SaveId(new List<int> { 2, 8 }));
-        Assert.Equal("4,7,|2,8,", PlayerPrefs.GetString(OwnFisnIdDB.levelTimeKey) + "|" + PlayerPrefs.GetString(CanGetFishDB.FishIdKey));
+        Assert.Equal("4,7,|2,8,", PlayerPrefs.GetString(OwnFisnIdDB.FishIdKey) + "|" + PlayerPrefs.GetString(CanGetFishDB.FishIdKey));
     }
 
     [Fact]
