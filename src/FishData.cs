@@ -45,10 +45,10 @@ public class FishData : MonoBehaviour
         m_Button.onClick.RemoveAllListeners();
         m_Button.onClick.AddListener(LoadFishData);
 
-        LoadAD();
+        LoadFishConfig();
     }
 
-    void LoadAD()
+    void LoadFishConfig()
     {
         // Config values overwrite whatever was set in the Inspector for NeedFinishCount and the
         // condition type, so the config table is the source of truth.
