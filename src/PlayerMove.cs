@@ -168,17 +168,17 @@ public class PlayerMove : MonoBehaviour
         Umeng.Analytics.Event("GameOver");
 
         GameController.Instence.IsStart = false;
-        // Timer is truncated to whole seconds, e.g. 12.9 becomes 12.
-        int SecondLong= (int)GameController.Instence.TimerLong;
+        // The timer counts milliseconds and is truncated, e.g. 12345.6 becomes 12345.
+        int CurrentLongTime= (int)GameController.Instence.TimerLong;
 
         Dictionary<string, string> dic = new Dictionary<string, string>();
-        // The same seconds value goes in the "__ct__" field and as the event's numeric value.
-        dic.Add("__ct__", SecondLong.ToString());
-        Umeng.Analytics.Event("Player_Over",dic,SecondLong);
+        // The same milliseconds value goes in the "__ct__" field and as the event's numeric value.
+        dic.Add("__ct__", CurrentLongTime.ToString());
+        Umeng.Analytics.Event("Player_Over",dic,CurrentLongTime);
 
         //添加一条当前游戏数据
-        PlayerAccountDB.SetCurrentLongTime(SecondLong);
-        TaskFinishDB.SetAllLongTime(SecondLong);
+        PlayerAccountDB.SetCurrentLongTime(CurrentLongTime);
+        TaskFinishDB.SetAllLongTime(CurrentLongTime);
         if (PlayerAccountDB.CurrentTaskFinish == 0)
         {
             UI_GamePage.Instence.PlayTaskAnimator();
