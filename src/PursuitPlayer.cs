@@ -27,8 +27,8 @@ public class PursuitPlayer : MonoBehaviour
         if (Player != null)
         {
             //通过怪物和英雄位置关系将怪物进行y轴旋转。
-            Vector3 offerSet = this.transform.position - Player.transform.position;
-            float AngleY = Mathf.Atan2(offerSet.y, offerSet.x) * Mathf.Rad2Deg;
+            Vector3 offset = this.transform.position - Player.transform.position;
+            float AngleY = Mathf.Atan2(offset.y, offset.x) * Mathf.Rad2Deg;
             // Angle from player to monster: within ±90 means the monster is on the right, else it
             // flips 180.
             if (AngleY <= 90 && AngleY >= -90)
@@ -46,22 +46,22 @@ public class PursuitPlayer : MonoBehaviour
 
 
             //绘制射线
-            RaysicsRay();
+            CastAttackRay();
         }
     }
 
-    public void RaysicsRay()
+    public void CastAttackRay()
     {
         m_AttackRay =new Ray(this.transform.position, this.transform.up * 2);
         //绘制射线
         Debug.DrawLine(m_AttackRay.origin, m_AttackRay.GetPoint(2), Color.blue, 1.0f);
         //创建射线碰撞信息保存对象
         RaycastHit hit;
-        int MonsterScale = 0;
+        int MonsterLayerMask = 0;
         // Layer mask for layer 2 only; this is a 3D raycast, so 2D colliders are not hit.
-        MonsterScale = 1 << 2;
+        MonsterLayerMask = 1 << 2;
 
-        if (Physics.Raycast(m_AttackRay, out hit, 2, MonsterScale))//射线碰撞检测
+        if (Physics.Raycast(m_AttackRay, out hit, 2, MonsterLayerMask))//射线碰撞检测
         {
             Debug.Log(969);
         }
