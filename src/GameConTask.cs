@@ -196,7 +196,7 @@ public class GameConTask : MonoBehaviour
 			PlayerTimeCtrl.Instace.SaveTaskFinishTime();
 		}
 		PlayerAccountDB.SetCurrentTaskFinishCount(TaskFinishCount);
-		TaskBarSlider.value = (float)TaskFinishCount / (float)NeedFinishCount;
+		TaskBarSlider.value = (float)TaskFinishCount / NeedFinishCount;
 		TaskBarText.text = TaskFinishCount +"/"+NeedFinishCount;
 		if (IsNeedShow)
 		{

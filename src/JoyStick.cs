@@ -48,7 +48,7 @@ public class JoyStick : ScrollRect,IPointerDownHandler
 		rectTransform = viewport.GetComponent<RectTransform> ();
         // Radius is half the viewport width; it is used both to clamp and to normalize the knob
         // offset.
-        m_ImageRadius = (viewport.transform as RectTransform).sizeDelta.x * 0.5f;
+        m_ImageRadius = viewport.sizeDelta.x * 0.5f;
 		m_Dict.Add ("Top", new Vector3 (0, 50, 0));
 		m_Dict.Add ("Down", new Vector3 (0, -50, 0));
 		m_Dict.Add ("Left", new Vector3 (-50, 0, 0));
