@@ -78,7 +78,7 @@ public class BugFishAndShow : MonoBehaviour {
         VoiceContorller.Instence.PlayDiJi();
         //记录当前图鉴ID
         ownFishID.Add(BugFishId);
-        OwnFisnIdDB.Instance.SaveId(ownFishID); ;
+        OwnFisnIdDB.Instance.SaveId(ownFishID);
         //展示图鉴
         ShowFishLight();
         DragShopBg.Instence.StartGame.SetActive(true);

@@ -68,7 +68,7 @@ public class CanGetFishDB : MonoBehaviour
                 dict.Add(id);
             }
         }
-        return dict; ;
+        return dict;
     }
 
     /// <summary>

@@ -24,7 +24,6 @@ public class TextSpacing : BaseMeshEffect
         }
         List<UIVertex> vertexList = new List<UIVertex>();
         vh.GetUIVertexStream(vertexList);
-        int count = vh.currentIndexCount;
         string[] strs = _text.text.Split('\n');
         Line[] _li = new Line[strs.Length];
         for (int i = 0; i < _li.Length; i++)

@@ -146,7 +146,6 @@ namespace UnityEngine.UI
         readonly List<UIVertex> vertices = new List<UIVertex>();
         readonly List<int> indices = new List<int>();
         public int currentVertCount { get { return vertices.Count; } }
-        public int currentIndexCount { get { return indices.Count; } }
         public void AddVert(UIVertex v) { vertices.Add(v); }
         public void AddTriangle(int a, int b, int c) { indices.Add(a); indices.Add(b); indices.Add(c); }
         public void PopulateUIVertex(ref UIVertex vertex, int i) { vertex = vertices[i]; }
