@@ -18,7 +18,7 @@ public class CreatOtherElement : MonoBehaviour {
 	public GameObject VerPowerPrefab;
 	[Tooltip("Boss预制体")]
 	public GameObject BossPrefab;
-	[Tooltip("Boss预制体")]
+	[Tooltip("特殊金币预制体")]
 	public GameObject SpeacilCoinPrefab;
 	[Tooltip("创建即死元素特效")]
 	public List<GameObject> DieEffectList = new List<GameObject>();
@@ -132,8 +132,8 @@ public class CreatOtherElement : MonoBehaviour {
             this.CancelInvoke("CreatBig");
             return;
         }
-        GameObject DieObj = Instantiate(BigPrefab, CreatBigPst(), Quaternion.identity);
-        GameElement gameElement = DieObj.GetComponent<GameElement>();
+        GameObject BigObj = Instantiate(BigPrefab, CreatBigPst(), Quaternion.identity);
+        GameElement gameElement = BigObj.GetComponent<GameElement>();
         GameController.Instence.SetValue(gameElement, 1);
         BigCount++;
 		if (BigCount < configInfoList[1].LimitCount)
@@ -152,8 +152,8 @@ public class CreatOtherElement : MonoBehaviour {
 			this.CancelInvoke("CreatSmall");
 			return;
 		}
-        GameObject DieObj = Instantiate(SmallPrefab, CreatSmallPst(), Quaternion.identity);
-        GameElement gameElement = DieObj.GetComponent<GameElement>();
+        GameObject SmallObj = Instantiate(SmallPrefab, CreatSmallPst(), Quaternion.identity);
+        GameElement gameElement = SmallObj.GetComponent<GameElement>();
         GameController.Instence.SetValue(gameElement, 2);
         SmallCount++;
 		if (SmallCount < configInfoList[2].LimitCount)
@@ -174,8 +174,8 @@ public class CreatOtherElement : MonoBehaviour {
 		}
         // Coins share the small-item position search, so they keep the same spacing from other
         // pickups and from the player.
-        GameObject DieObj = Instantiate(CoinPrefab, CreatSmallPst(), Quaternion.identity);
-        GameElement gameElement = DieObj.GetComponent<GameElement>();
+        GameObject CoinObj = Instantiate(CoinPrefab, CreatSmallPst(), Quaternion.identity);
+        GameElement gameElement = CoinObj.GetComponent<GameElement>();
         GameController.Instence.SetValue(gameElement, 3);
         CoinCount++;
 		if (CoinCount < configInfoList[3].LimitCount)
@@ -200,7 +200,7 @@ public class CreatOtherElement : MonoBehaviour {
 		// alternate direction.
 		for (int i = 0; i < configInfoList[4].LimitCount; i++) 
 		{
-			GameObject DieObj = Instantiate(BossPrefab, BossPstList[i], Quaternion.identity);
+			GameObject BossObj = Instantiate(BossPrefab, BossPstList[i], Quaternion.identity);
 			if (i % 2 == 0) 
 			{
 				BossLocalAngle = new Vector3 (0f, 180f, 0f);
@@ -209,9 +209,9 @@ public class CreatOtherElement : MonoBehaviour {
 			{
 				BossLocalAngle = new Vector3 (0f, 0f, 0f);
 			}
-			DieObj.transform.localEulerAngles = BossLocalAngle;
+			BossObj.transform.localEulerAngles = BossLocalAngle;
 			BossCount++;
-			GameElement gameElement = DieObj.GetComponent<GameElement>();
+			GameElement gameElement = BossObj.GetComponent<GameElement>();
 			GameController.Instence.SetValue(gameElement, 4);
 		}
 		CreatPowerBeforeBoss ();
