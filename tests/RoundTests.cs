@@ -245,7 +245,7 @@ public class RoundTests : GameTest
         Eat("Coin");
         Assert.True(Obj("QuanAndGou").activeSelf);
         Assert.Equal(new[] { 1, 0, 1 }, new[] { PlayerAccountDB.AGetAward, PlayerAccountDB.TaskCannEW, TaskFinishDB.GetTaskFinishCount });
-        Assert.InRange(PlayerTimeCtrl.Instace.GetTaskFlashdown(), 599, 600);
+        Assert.InRange(PlayerTimeCtrl.Instace.GetTaskFlashdown(), PlayerTimeCtrl.TaskFlashTime - 1, PlayerTimeCtrl.TaskFlashTime);
     }
 
     [Fact]

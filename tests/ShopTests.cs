@@ -8,7 +8,7 @@ using Xunit;
 public class ShopTests : GameTest
 {
     static string Mat(int id) { return Obj("Fish" + id).GetComponent<SkeletonGraphic>().material.name; }
-    static IEnumerable<int> Reds() { return Enumerable.Range(1, 13).Where(i => Obj("Red" + i).activeSelf); }
+    static IEnumerable<int> Reds() { return Enumerable.Range(1, Scenes.FishCount).Where(i => Obj("Red" + i).activeSelf); }
     static Vector3 Bg { get { return Obj("BgMove").transform.localPosition; } }
 
     static void MixedProgress()
